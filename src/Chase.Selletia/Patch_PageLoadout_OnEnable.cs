@@ -21,8 +21,24 @@ namespace Chase.Selletia
         static string NoticeContent { get; } = "Clicking the button below will announce your lobby to the <u>GTFO Modding Discord</u> for others to join.";
         static float NoticeYoff { get; } = 250f;
         static float ButtonYoff { get; } = 150f;
-        static string URI { get; } = "https://lobby-board.example/api/lfg";
+        static string URI { get; } = Environment.GetEnvironmentVariable("SELLETIA_URI") ?? "https://lobby-board.example/api/lfg";
         static volatile bool sending = false, initialized = false;
+
+        static void Postfix(CM_PageLoadout __instance)
+        {
+            if (initialized) return;
+            initialized = true;
+
+            var notice = new GameObject().AddComponent<TextMeshPro>();
+            notice.transform.parent = __instance.m_movingContentHolder;
+            notice.transform.localPosition = new Vector3(0f, NoticeYoff, 0f);
+            notice.SetText(NoticeContent);
+
+            var button = GameObject.Instantiate(__instance.m_copyLobbyIdButton, __instance.m_movingContentHolder);
+            button.transform.localPosition = new Vector3(0f, ButtonYoff, 0f);
+            button.SetText(ButtonContent);
+            button.OnBtnPressCallback = (Action<int>)BtnCall;
+        }
 
         public static void BtnCall(int i)
         {

@@ -53,7 +53,7 @@ namespace Chase.Selletia
             var playerCount = SNet.Lobby.Players.Count.ToString();
 
             var request = @"{ ""player"": """ + JsonEscape(gamertag) + @""", ""lobbyID"": """ + JsonEscape(lobbyID) + @""", ""rundownName"": """ + JsonEscape(rundownName) + @""", ""levelName"": """ + JsonEscape(levelName) + @""", ""playerCount"": """ + JsonEscape(playerCount) + @""" }";
-            new Thread(new ThreadStart(async () => {
+            new Thread(async () => {
                 try
                 {
                     using (WebClient client = new WebClient())
@@ -70,7 +70,7 @@ namespace Chase.Selletia
                 {
                     sending = false;
                 }
-            })).Start();
+            }).Start();
 
             BasePlugin.Console.LogDebug("Form data");
             BasePlugin.Console.LogDebug(gamertag);
